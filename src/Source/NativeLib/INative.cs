@@ -1,0 +1,290 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace NativeLib
+{
+    /// <summary>
+    /// Windows Mobile 5.0 API Function
+    /// </summary>
+    public interface INative
+    {
+        /// <summary>
+        /// 複製檔案
+        /// </summary>
+        /// <param name="FileName">來源檔案名稱</param>
+        /// <param name="NewFileName">目的檔案名稱</param>
+        int W32CopyFile(string FileName, string NewFileName);
+
+        /// <summary>
+        /// 移動檔案或目錄
+        /// </summary>
+        /// <param name="FileName">原始檔案</param>
+        /// <param name="NewFileName">移動後的檔案</param>
+        int W32MoveFile(string FileName, string NewFileName);
+
+        /// <summary>
+        /// 刪除檔案
+        /// </summary>
+        /// <param name="FileName">欲刪除的檔案名稱</param>
+        int W32DeleteFile(string FileName);
+
+        /// <summary>
+        /// 取得檔案屬性
+        /// </summary>
+        /// <param name="FileName">檔案名稱</param>
+        /// <param name="FileAttributes">回傳檔案屬性</param>
+        int W32GetFileAttributes(string FileName, out uint FileAttributes);
+
+        /// <summary>
+        /// 設定檔案屬性
+        /// </summary>
+        /// <param name="FileName">檔案名稱</param>
+        /// <param name="FileAttributes">檔案屬性</param>
+        int W32SetFileAttributes(string FileName, uint FileAttributes);
+
+        /// <summary>
+        /// 建立目錄
+        /// </summary>
+        /// <param name="PathName">欲建立目錄的名稱</param>
+        int W32CreateDirectory(string PathName);
+
+        /// <summary>
+        /// 刪除目錄
+        /// </summary>
+        /// <param name="PathName">欲刪除目錄的名稱</param>
+        int W32RemoveDirectory(string PathName);
+
+        /// <summary>
+        /// 找尋指定的目錄底下有無該檔案
+        /// </summary>
+        /// <param name="PathName">路徑</param>
+        /// <param name="hFile">回傳搜尋到的 Handle，可用於繼續搜尋</param>
+        /// <param name="FileName">回傳檔案名稱</param>
+        /// <param name="FileAttributes">回傳檔案屬性</param>
+        /// <param name="FileSize">回傳檔案大小</param>
+        int W32FindFirstFile(string PathName, out IntPtr hFile, out string FileName, out uint FileAttributes, out uint FileSize);
+
+        /// <summary>
+        /// 找尋指定的目錄底下有無該檔案
+        /// </summary>
+        /// <param name="hFile">W32FindFIrstFile 回傳的 Handle</param>
+        /// <param name="FileName">回傳檔案名稱</param>
+        /// <param name="FileAttributes">回傳檔案屬性</param>
+        /// <param name="FileSize">回傳檔案大小</param>
+        int W32FindNextFile(IntPtr hFile, out string FileName, out uint FileAttributes, out uint FileSize);
+
+        /// <summary>
+        /// 結束搜尋
+        /// </summary>
+        /// <param name="hFile">W32FindFirstFile 回傳的 Handle</param>
+        int W32FindClose(IntPtr hFile);
+
+        /// <summary>
+        /// 執行檔案
+        /// </summary>
+        /// <param name="FileName">欲執行的檔案名稱</param>
+        /// <param name="Para">系統參數，如執行檔的命令行</param>
+        int W32CreateProcess(string FileName, string Para);
+
+        /// <summary>
+        /// 啟動瀏覽器
+        /// </summary>
+        /// <param name="Uri">所啟動瀏覽器的網址</param>
+        int W32LaunchSessionByUri(string Uri);
+
+        /// <summary>
+        /// 取得指定的 DWORD 註冊表值
+        /// </summary>
+        /// <param name="HKey">欲讀取的 Kegy</param>
+        /// <param name="SubKey">欲讀取的 SubKey 路徑</param>
+        /// <param name="ValueName">欲讀取的 Value 名稱</param>
+        /// <param name="Value">回傳讀到的 Value</param>
+        int W32RegGetDWORD(uint HKey, string SubKey, string ValueName, out uint Value);
+
+        /// <summary>
+        /// 取得指定的 STRING 註冊表值
+        /// </summary>
+        /// <param name="HKey">欲讀取的 Kegy</param>
+        /// <param name="SubKey">欲讀取的 SubKey 路徑</param>
+        /// <param name="ValueName">欲讀取的 Value 名稱</param>
+        /// <param name="Value">回傳讀到的 Value</param>
+        int W32RegGetString(uint HKey, string SubKey, string ValueName, out string Value);
+
+        /// <summary>
+        /// 設定指定的 DWORD 註冊表值
+        /// </summary>
+        /// <param name="HKey">欲設定的 Kegy</param>
+        /// <param name="SubKey">欲設定的 SubKey 路徑</param>
+        /// <param name="ValueName">欲設定的 Value 名稱</param>
+        /// <param name="Value">欲設定的的值</param>
+        int W32RegSetDWORD(uint HKey, string SubKey, string ValueName, uint Value);
+
+        /// <summary>
+        /// 設定指定的 STRING 註冊表值
+        /// </summary>
+        /// <param name="HKey">欲設定的 Kegy</param>
+        /// <param name="SubKey">欲設定的 SubKey 路徑</param>
+        /// <param name="ValueName">欲設定的 Value 名稱</param>
+        /// <param name="Value">欲設定的的值</param>
+        int W32RegSetString(uint HKey, string SubKey, string ValueName, string Value);
+
+        /// <summary>
+        /// 取得系統設備的電源狀態
+        /// </summary>
+        /// <param name="DeviceName">設備名稱</param>
+        /// <param name="DeviceFlags">設備 Flags 必須是 POWER_NAME</param>
+        /// <param name="DeviceState">回傳設備的電源狀態</param>
+        int W32GetDevicePower(string DeviceName, uint DeviceFlags, out int DeviceState);
+
+        /// <summary>
+        /// 設定系統設備的電源狀態
+        /// </summary>
+        /// <param name="DeviceName">設備名稱</param>
+        /// <param name="DeviceFlags">設備 Flags 必須是 POWER_NAME</param>
+        /// <param name="DeviceState">設定設備的電源狀態</param>
+        int W32SetDevicePower(string DeviceName, uint DeviceFlags, int DeviceState);
+    }
+
+    [ComImport,
+    System.Runtime.InteropServices.Guid("86D29A06-5622-4E1B-942D-11E8BBB39504"),
+    InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    internal interface INativeInterface
+    {
+        /// <summary>
+        /// 複製檔案
+        /// </summary>
+        /// <param name="FileName">來源檔案名稱</param>
+        /// <param name="NewFileName">目的檔案名稱</param>
+        int W32CopyFile(string FileName, string NewFileName);
+
+        /// <summary>
+        /// 移動檔案或目錄
+        /// </summary>
+        /// <param name="FileName">原始檔案</param>
+        /// <param name="NewFileName">移動後的檔案</param>
+        int W32MoveFile(string FileName, string NewFileName);
+
+        /// <summary>
+        /// 刪除檔案
+        /// </summary>
+        /// <param name="FileName">欲刪除的檔案名稱</param>
+        int W32DeleteFile(string FileName);
+
+        /// <summary>
+        /// 取得檔案屬性
+        /// </summary>
+        /// <param name="FileName">檔案名稱</param>
+        /// <param name="FileAttributes">回傳檔案屬性</param>
+        int W32GetFileAttributes(string FileName, out uint FileAttributes);
+
+        /// <summary>
+        /// 設定檔案屬性
+        /// </summary>
+        /// <param name="FileName">檔案名稱</param>
+        /// <param name="FileAttributes">檔案屬性</param>
+        int W32SetFileAttributes(string FileName, uint FileAttributes);
+
+        /// <summary>
+        /// 建立目錄
+        /// </summary>
+        /// <param name="PathName">欲建立目錄的名稱</param>
+        int W32CreateDirectory(string PathName);
+
+        /// <summary>
+        /// 刪除目錄
+        /// </summary>
+        /// <param name="PathName">欲刪除目錄的名稱</param>
+        int W32RemoveDirectory(string PathName);
+
+        /// <summary>
+        /// 找尋指定的目錄底下有無該檔案
+        /// </summary>
+        /// <param name="PathName">路徑</param>
+        /// <param name="hFile">回傳搜尋到的 Handle，可用於繼續搜尋</param>
+        /// <param name="FileName">回傳檔案名稱</param>
+        /// <param name="FileAttributes">回傳檔案屬性</param>
+        /// <param name="FileSize">回傳檔案大小</param>
+        int W32FindFirstFile(string PathName, out IntPtr hFile, out string FileName, out uint FileAttributes, out uint FileSize);
+
+        /// <summary>
+        /// 找尋指定的目錄底下有無該檔案
+        /// </summary>
+        /// <param name="hFile">W32FindFIrstFile 回傳的 Handle</param>
+        /// <param name="FileName">回傳檔案名稱</param>
+        /// <param name="FileAttributes">回傳檔案屬性</param>
+        /// <param name="FileSize">回傳檔案大小</param>
+        int W32FindNextFile(IntPtr hFile, out string FileName, out uint FileAttributes, out uint FileSize);
+
+        /// <summary>
+        /// 結束搜尋
+        /// </summary>
+        /// <param name="hFile">W32FindFirstFile 回傳的 Handle</param>
+        int W32FindClose(IntPtr hFile);
+
+        /// <summary>
+        /// 執行檔案
+        /// </summary>
+        /// <param name="FileName">欲執行的檔案名稱</param>
+        /// <param name="Para">系統參數，如執行檔的命令行</param>
+        int W32CreateProcess(string FileName, string Para);
+
+        /// <summary>
+        /// 啟動瀏覽器
+        /// </summary>
+        /// <param name="Uri">所啟動瀏覽器的網址</param>
+        int W32LaunchSessionByUri(string Uri);
+
+        /// <summary>
+        /// 取得指定的 DWORD 註冊表值
+        /// </summary>
+        /// <param name="HKey">欲讀取的 Kegy</param>
+        /// <param name="SubKey">欲讀取的 SubKey 路徑</param>
+        /// <param name="ValueName">欲讀取的 Value 名稱</param>
+        /// <param name="Value">回傳讀到的 Value</param>
+        int W32RegGetDWORD(uint HKey, string SubKey, string ValueName, out uint Value);
+
+        /// <summary>
+        /// 取得指定的 STRING 註冊表值
+        /// </summary>
+        /// <param name="HKey">欲讀取的 Kegy</param>
+        /// <param name="SubKey">欲讀取的 SubKey 路徑</param>
+        /// <param name="ValueName">欲讀取的 Value 名稱</param>
+        /// <param name="Value">回傳讀到的 Value</param>
+        int W32RegGetString(uint HKey, string SubKey, string ValueName, out string Value);
+
+        /// <summary>
+        /// 設定指定的 DWORD 註冊表值
+        /// </summary>
+        /// <param name="HKey">欲設定的 Kegy</param>
+        /// <param name="SubKey">欲設定的 SubKey 路徑</param>
+        /// <param name="ValueName">欲設定的 Value 名稱</param>
+        /// <param name="Value">欲設定的的值</param>
+        int W32RegSetDWORD(uint HKey, string SubKey, string ValueName, uint Value);
+
+        /// <summary>
+        /// 設定指定的 STRING 註冊表值
+        /// </summary>
+        /// <param name="HKey">欲設定的 Kegy</param>
+        /// <param name="SubKey">欲設定的 SubKey 路徑</param>
+        /// <param name="ValueName">欲設定的 Value 名稱</param>
+        /// <param name="Value">欲設定的的值</param>
+        int W32RegSetString(uint HKey, string SubKey, string ValueName, string Value);
+
+        /// <summary>
+        /// 取得系統設備的電源狀態
+        /// </summary>
+        /// <param name="DeviceName">設備名稱</param>
+        /// <param name="DeviceFlags">設備 Flags 必須是 POWER_NAME</param>
+        /// <param name="DeviceState">回傳設備的電源狀態</param>
+        int W32GetDevicePower(string DeviceName, uint DeviceFlags, out int DeviceState);
+
+        /// <summary>
+        /// 設定系統設備的電源狀態
+        /// </summary>
+        /// <param name="DeviceName">設備名稱</param>
+        /// <param name="DeviceFlags">設備 Flags 必須是 POWER_NAME</param>
+        /// <param name="DeviceState">設定設備的電源狀態</param>
+        int W32SetDevicePower(string DeviceName, uint DeviceFlags, int DeviceState);
+    }
+
+}
