@@ -128,10 +128,16 @@ namespace NativeLib
             return 1;
         }
 
+        // a value's place in the registry: its HKEY, subkey and name
+        private static string RegPath(uint HKey, string SubKey, string ValueName)
+        {
+            return HKey.ToString("X") + "\\" + SubKey + "\\" + ValueName;
+        }
+
         private static int RegGet<T>(uint HKey, string SubKey, string ValueName, out T Value)
         {
             Value = default(T);
-            if (!registry.TryGetValue(HKey.ToString("X") + "\\" + SubKey + "\\" + ValueName, out object stored))
+            if (!registry.TryGetValue(RegPath(HKey, SubKey, ValueName), out object stored))
                 return ErrorFileNotFound;
             if (!(stored is T))
                 return ErrorInvalidData;
@@ -141,7 +147,7 @@ namespace NativeLib
 
         private static int RegSet(uint HKey, string SubKey, string ValueName, object Value)
         {
-            registry[HKey.ToString("X") + "\\" + SubKey + "\\" + ValueName] = Value;
+            registry[RegPath(HKey, SubKey, ValueName)] = Value;
             return ErrorSuccess;
         }
 
