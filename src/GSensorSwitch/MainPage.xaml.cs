@@ -74,7 +74,7 @@ namespace GSensorSwitch
             return tileData;
         }
 
-        private void UpdateTileDate()
+        private void UpdateTileData()
         {
             ShellTile tile = ShellTile.ActiveTiles.FirstOrDefault(t => t.NavigationUri == FastSwitch);
             if (tile != null)
@@ -112,14 +112,14 @@ namespace GSensorSwitch
         {
             SetAccDevState(DeviceStates.D0);
             GSensorToggle.Content = Resource.On;
-            UpdateTileDate();
+            UpdateTileData();
         }
 
         private void AccOff()
         {
             SetAccDevState(DeviceStates.D4);
             GSensorToggle.Content = Resource.Off;
-            UpdateTileDate();
+            UpdateTileData();
         }
 
         private DeviceStates GetAccDevState()
