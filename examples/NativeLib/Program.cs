@@ -1,4 +1,4 @@
-// NativeLib's example: every job of the library through new Native(), in the folder named on the
+// NativeLib's example: every call of the library through new Native(), in the folder named on the
 // command line, on the file named after it.
 using System;
 using System.IO;
